@@ -356,6 +356,8 @@ namespace TorviTia
             // The handle is stored before anything else, so a second copy can reach this window
             // even while the update dialog is open.
             SetRegSetting("WindowHandle", windHwnd.ToString());
+            // -s starts the program in the tray; the rest of the start runs as without it.
+            if (App.Args != null && App.Args.Contains("-s")) this.Hide();
             Anime.Opacity = 0;
             // The update check is modal and runs before the animation. The animation area is
             // hidden until the dialog closes, and any SystemException from the dialog is ignored.

@@ -121,6 +121,12 @@ namespace TorviTia
                 case 2052:
                     i = 12;
                     break;
+                case 1034:
+                    i = 13;
+                    break;
+                case 2070:
+                    i = 14;
+                    break;
                 case 2077:
                     i = 5;
                     break;
