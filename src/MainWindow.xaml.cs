@@ -72,36 +72,36 @@ namespace TorviTia
         {
             // SN selects the model family. An unknown value adds no panel and leaves the button
             // with its default style.
-            switch (Convert.ToInt32(SN))
+            switch (SN)
             {
                 case 0x6740://300
                 case 0x6780://500
-                    TorviTia500.MainUserControl UserControl2 = new TorviTia500.MainUserControl();
+                    TorviTia500.MainUserControl UserControl500 = new TorviTia500.MainUserControl();
                     // Panels start hidden, and ShowDevice reveals the selected one.
-                    UserControl2.Visibility = System.Windows.Visibility.Hidden;
-                    UserControl2.SetDevicePath(strDevicePath, SN, new TorviTia500.MainUserControl.WriteStatus(ChildUINeedDataWrite));
-                    TorviTia500.Functions.SetRawDataCallBack(UserControl2.GetHIDRawData);
-                    Main.Children.Add(UserControl2);
+                    UserControl500.Visibility = System.Windows.Visibility.Hidden;
+                    UserControl500.SetDevicePath(strDevicePath, SN, new TorviTia500.MainUserControl.WriteStatus(ChildUINeedDataWrite));
+                    TorviTia500.Functions.SetRawDataCallBack(UserControl500.GetHIDRawData);
+                    Main.Children.Add(UserControl500);
                     Device[Num].Style = (Style)FindResource("TorviTia500");
                     break;
                 case 0x67C0://300-2PAR
-                    TorviTia300.MainUserControl UserControl = new TorviTia300.MainUserControl();
-                    UserControl.Visibility = System.Windows.Visibility.Hidden;
+                    TorviTia300.MainUserControl UserControl300 = new TorviTia300.MainUserControl();
+                    UserControl300.Visibility = System.Windows.Visibility.Hidden;
                     // This family takes a second device path.
-                    UserControl.SetDevicePath(strDevicePath, strDevicePath2, SN, new TorviTia300.MainUserControl.WriteStatus(ChildUINeedDataWrite));
-                    TorviTia300.Functions.SetRawDataCallBack(UserControl.GetHIDRawData);
-                    Main.Children.Add(UserControl);
+                    UserControl300.SetDevicePath(strDevicePath, strDevicePath2, SN, new TorviTia300.MainUserControl.WriteStatus(ChildUINeedDataWrite));
+                    TorviTia300.Functions.SetRawDataCallBack(UserControl300.GetHIDRawData);
+                    Main.Children.Add(UserControl300);
                     Device[Num].Style = (Style)FindResource("TorviTia300");
                     break;
                 case 0x7780://510
                 case 0x7700://510-2PAR
                 case 0x7600://510_Splite-2PAR
                 case 0x77C0://510-LOGO
-                    TorviTia510.MainUserControl UserControl3 = new TorviTia510.MainUserControl();
-                    UserControl3.Visibility = System.Windows.Visibility.Hidden;
-                    UserControl3.SetDevicePath(strDevicePath, SN, new TorviTia510.MainUserControl.WriteStatus(ChildUINeedDataWrite));
-                    TorviTia510.Functions.SetRawDataCallBack(UserControl3.GetHIDRawData);
-                    Main.Children.Add(UserControl3);
+                    TorviTia510.MainUserControl UserControl510 = new TorviTia510.MainUserControl();
+                    UserControl510.Visibility = System.Windows.Visibility.Hidden;
+                    UserControl510.SetDevicePath(strDevicePath, SN, new TorviTia510.MainUserControl.WriteStatus(ChildUINeedDataWrite));
+                    TorviTia510.Functions.SetRawDataCallBack(UserControl510.GetHIDRawData);
+                    Main.Children.Add(UserControl510);
                     Device[Num].Style = (Style)FindResource("TorviTia510");
                     break;
             }
