@@ -23,14 +23,14 @@ namespace TorviTia
         private System.Windows.Media.SolidColorBrush Color1 = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Transparent);
         string UIVer = "";
         string EXEPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\Alririo\\PredatorQuarterMaster\\";
-        private DispatcherTimer StartListDevice = new DispatcherTimer();
+        private DispatcherTimer DownLoadVer = new DispatcherTimer();
         private DispatcherTimer DownLoadFile = new DispatcherTimer();
         System.Net.HttpWebRequest httpRequest;
         System.Net.HttpWebResponse httpResponse;
-        Thread weBlinking;
-        string[] T;
+        Thread CheckFileThread;
+        string[] VerLines;
         string url = "";
-        long Filesize = 0;
+        long DownloadedSize = 0;
 
 
         [DllImport("wininet")]
@@ -91,8 +91,8 @@ namespace TorviTia
                     checkfail = false;
                     checkweb = false;
 
-                    StartListDevice.Interval = new TimeSpan(0, 0, 0, 0, 10);
-                    StartListDevice.Tick += new EventHandler(StartListDevice_Tick);
+                    DownLoadVer.Interval = new TimeSpan(0, 0, 0, 0, 10);
+                    DownLoadVer.Tick += new EventHandler(DownLoadVer_Tick);
 
                     DownLoadFile.Interval = new TimeSpan(0, 0, 0, 0, 500);
                     DownLoadFile.Tick += new EventHandler(DownLoadFile_Tick);
@@ -118,11 +118,9 @@ namespace TorviTia
 
         private void CheckVer()
         {
-            String Ver;
-            Ver = "https://download.example/supportfiles/files/support/sourcefile/Ver.txt";
             try
             {
-                httpRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(Ver);
+                httpRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create("https://download.example/supportfiles/files/support/sourcefile/Ver.txt");
 
                 //HTTP連線逾時值(ms)
                 httpRequest.Timeout = 1000;
@@ -137,7 +135,7 @@ namespace TorviTia
 
                 checkweb = true;
 
-                StartListDevice.Start();
+                DownLoadVer.Start();
             }
             catch (SystemException)
             {
@@ -169,7 +167,7 @@ namespace TorviTia
                 this.Dispatcher.BeginInvoke(new Action(() => this.DialogResult = false));
             }
         }
-        private void StartListDevice_Tick(object sender, EventArgs e)
+        private void DownLoadVer_Tick(object sender, EventArgs e)
         {
             if (checkweb)
             {
@@ -177,7 +175,7 @@ namespace TorviTia
                 {
                     fs.Close();
                     File.Delete(EXEPath + "Ver.txt");
-                    StartListDevice.Stop();
+                    DownLoadVer.Stop();
                     this.DialogResult = false;
                 }
                 else
@@ -198,7 +196,7 @@ namespace TorviTia
                         {
                             fs.Close();
                             File.Delete(EXEPath + "Ver.txt");
-                            StartListDevice.Stop();
+                            DownLoadVer.Stop();
                             this.DialogResult = false;
                             return;
                         }
@@ -214,32 +212,32 @@ namespace TorviTia
                             fs.Close();
                             httpResponse.Close();
 
-                            StartListDevice.Stop();
+                            DownLoadVer.Stop();
 
-                            T=File.ReadAllLines(EXEPath + "Ver.txt");
+                            VerLines=File.ReadAllLines(EXEPath + "Ver.txt");
 
-                            if (T.Length < 2)
+                            if (VerLines.Length < 2)
                             {
                                 fs.Close();
                                 File.Delete(EXEPath + "Ver.txt");
-                                StartListDevice.Stop();
+                                DownLoadVer.Stop();
                                 this.DialogResult = false;
                                 return;
                             }
-                            if (Convert.ToDouble(UIVer.Replace(".","")) < Convert.ToDouble(T[0]))
+                            if (Convert.ToDouble(UIVer.Replace(".","")) < Convert.ToDouble(VerLines[0]))
                             {
-                                url = T[1];//更新網址
+                                url = VerLines[1];//更新網址
 
                                 File.Delete(EXEPath + "Ver.txt");
 
-                                weBlinking = null;
+                                CheckFileThread = null;
                                 fs = new System.IO.FileStream(EXEPath + "Setup.exe", System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);//創建寫入文件 
-                                if (weBlinking == null)
+                                if (CheckFileThread == null)
                                 {
                                     //初始化執行緒
-                                    weBlinking = new Thread(new ThreadStart(CheckFile));
+                                    CheckFileThread = new Thread(new ThreadStart(CheckFile));
                                     //開始執行這個執行緒
-                                    weBlinking.Start();
+                                    CheckFileThread.Start();
                                 }
 
 
@@ -253,7 +251,7 @@ namespace TorviTia
 
                             fs.Close();
                             File.Delete(EXEPath + "Ver.txt");
-                            StartListDevice.Stop();
+                            DownLoadVer.Stop();
                             this.DialogResult = true;
                         }
                     }
@@ -300,9 +298,8 @@ namespace TorviTia
 
                         try
                         {
-                            Filesize = bytesRead + Filesize;
-                            float a = (float)Filesize / (float)httpResponse.ContentLength;
-                            this.ProgressBar.Width=a * 460;
+                            DownloadedSize = bytesRead + DownloadedSize;
+                            this.ProgressBar.Width = (float)DownloadedSize / httpResponse.ContentLength * 460;
                             if (bytesRead > 0)//開始下載
                             {
                                 fs.Write(buffer, 0, bytesRead);
@@ -313,7 +310,7 @@ namespace TorviTia
                             {
                                 fs.Close();
                                 httpResponse.Close();
-                                StartListDevice.Stop();
+                                DownLoadVer.Stop();
                                 DownLoadFile.Stop();
 
 
