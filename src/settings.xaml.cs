@@ -145,7 +145,7 @@ namespace TorviTia
             HID.Language.SetLanguage(Main.Children, 1033, HID.Language.Lan);
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void OK_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = false;
         }
@@ -154,71 +154,63 @@ namespace TorviTia
         {
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = false;
         }
 
         private void LanguageList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Microsoft.Win32.RegistryKey objRegistryKey = Microsoft.Win32.Registry.CurrentUser;
-            objRegistryKey = objRegistryKey.OpenSubKey("Software", true); 
-            objRegistryKey = objRegistryKey.CreateSubKey("Alririo");
-            objRegistryKey = Microsoft.Win32.Registry.CurrentUser;
-            objRegistryKey = objRegistryKey.OpenSubKey("Software", true);
-            objRegistryKey = objRegistryKey.OpenSubKey("Alririo", true);
-            objRegistryKey = objRegistryKey.CreateSubKey("PredatorQuarterMaster");
-            objRegistryKey = Microsoft.Win32.Registry.CurrentUser;
-            objRegistryKey = objRegistryKey.OpenSubKey("Software", true);
-            objRegistryKey = objRegistryKey.OpenSubKey("Alririo", true);
-            objRegistryKey = objRegistryKey.OpenSubKey("PredatorQuarterMaster", true);
+            Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true).CreateSubKey("Alririo");
+            Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true).OpenSubKey("Alririo", true).CreateSubKey("PredatorQuarterMaster");
+            Microsoft.Win32.RegistryKey objRegistryKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true).OpenSubKey("Alririo", true).OpenSubKey("PredatorQuarterMaster", true);
 
             int l = 0;
-            switch (LanguageList.SelectedIndex.ToString())
+            switch (LanguageList.SelectedIndex)
             {
-                case "0":
+                case 0:
                     l = 1033;
                     break;
-                case "1":
+                case 1:
                     l = 3084;
                     break;
-                case "2":
+                case 2:
                     l = 12;
                     break;
-                case "3":
+                case 3:
                     l = 1031;
                     break;
-                case "4":
+                case 4:
                     l = 1045;
                     break;
-                case "5":
+                case 5:
                     l = 5179;
                     break;
-                case "6":
+                case 6:
                     l = 1044;
                     break;
-                case "7":
+                case 7:
                     l = 9275;
                     break;
-                case "8":
+                case 8:
                     l = 1030;
                     break;
-                case "9":
+                case 9:
                     l = 1049;
                     break;
-                case "10":
+                case 10:
                     l = 1028;
                     break;
-                case "11":
+                case 11:
                     l = 1054;
                     break;
-                case "12":
+                case 12:
                     l = 2052;
                     break;
-                case "13":
+                case 13:
                     l = 1034;
                     break;
-                case "14":
+                case 14:
                     l = 2070;
                     break;
                 default:
