@@ -20,8 +20,8 @@ namespace TorviTia
             // information icon replaces it.
             if (!warning)
             {
-                Path.Visibility = System.Windows.Visibility.Visible;
-                i_icon.Visibility = System.Windows.Visibility.Hidden;
+                InfoIcon.Visibility = System.Windows.Visibility.Visible;
+                WarningIcon.Visibility = System.Windows.Visibility.Hidden;
             }
 
             // This runs after InitializeComponent, because the named children under Main exist
