@@ -4,7 +4,7 @@ using Xunit;
 namespace TorviTia.Tests
 {
     /// <summary>
-    /// The language job: the language saved by SETTINGS is the one in use, and the markup's
+    /// The language: the language saved by SETTINGS is the one in use, and the markup's
     /// English texts go to it and back through the language file.
     /// </summary>
     public class LanguageTests
