@@ -258,8 +258,8 @@ namespace TorviTia
             AnimeCount = AnimeCount+1;
             // The frame number is padded to two digits: frame 5 gives "splash_005.png" and frame
             // 75 gives "splash_075.png". Frames run from 1 to 75.
-            string AnimeCount2 = string.Format("{0:00}", AnimeCount);
-            LabelSet.BackGround(AnimeArea, new Uri("pack://application:,,,/Resources/splash_0" + AnimeCount2 + ".png"));
+            string FrameNumber = string.Format("{0:00}", AnimeCount);
+            LabelSet.BackGround(AnimeArea, new Uri("pack://application:,,,/Resources/splash_0" + FrameNumber + ".png"));
             // The device scan is held back until the last frame, and the main content stays
             // invisible until then.
             if (AnimeCount == AnimeMaxCount)
