@@ -230,6 +230,8 @@ namespace TorviTia
 
                                 File.Delete(EXEPath + "Ver.txt");
 
+                                // The version's response is closed: DownLoadFile_Tick waits until CheckFile has the installer's.
+                                checkweb = false;
                                 CheckFileThread = null;
                                 fs = new System.IO.FileStream(EXEPath + "Setup.exe", System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);//創建寫入文件 
                                 if (CheckFileThread == null)
