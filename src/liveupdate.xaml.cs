@@ -270,7 +270,7 @@ namespace TorviTia
                 if (checkfail || httpResponse == null)
                 {
                     fs.Close();
-                    File.Delete(EXEPath + "Ver.txt");
+                    File.Delete(EXEPath + "Setup.exe");
                     DownLoadFile.Stop();
                     this.DialogResult = false;
                 }
@@ -292,7 +292,7 @@ namespace TorviTia
                         catch (SystemException)
                         {
                             fs.Close();
-                            File.Delete(EXEPath + "Ver.txt");
+                            File.Delete(EXEPath + "Setup.exe");
                             DownLoadFile.Stop();
                             this.DialogResult = false;
                             return;
