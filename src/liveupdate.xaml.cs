@@ -331,7 +331,9 @@ namespace TorviTia
                         catch (Exception)
                         {
                             fs.Close();
-                            this.DialogResult = true;
+                            File.Delete(EXEPath + "Setup.exe");
+                            DownLoadFile.Stop();
+                            this.DialogResult = false;
                             return;
                         }
                     }
