@@ -139,6 +139,7 @@ namespace TorviTia
             }
             catch (SystemException)
             {
+                fs.Close();
                 this.DialogResult = false;
             }
         }
