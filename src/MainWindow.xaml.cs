@@ -220,8 +220,13 @@ namespace TorviTia
                     {
                         // This signals the copy that is already running, through the window handle
                         // that copy stored in Window_Loaded. Its WndProc answers by showing its
-                        // window. This copy then exits before any window of its own is built.
-                        SendMessage((IntPtr)Convert.ToInt32(GetRegSetting("WindowHandle")), WM_USERCHANGED, 0, 0);
+                        // window. This copy then exits before any window of its own is built, also when
+                        // no handle is stored yet and there is nothing to signal.
+                        try
+                        {
+                            SendMessage((IntPtr)Convert.ToInt32(GetRegSetting("WindowHandle")), WM_USERCHANGED, 0, 0);
+                        }
+                        catch (System.FormatException) {}
                     }
                 }
                 Environment.Exit(Environment.ExitCode);
