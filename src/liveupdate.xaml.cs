@@ -165,6 +165,7 @@ namespace TorviTia
             }
             catch (SystemException)
             {
+                fs.Close();
                 this.Dispatcher.BeginInvoke(new Action(() => this.DialogResult = false));
             }
         }
